@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CArtifact {
+	public int id;
+	public int level = 1;
+}
