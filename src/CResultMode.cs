@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CResultMode : CModeObject {
+	public CUiManager uiManager;
+
+	public override void Init() {
+		uiManager.SetUI(UiMode.UM_RESULT);
+	}
+}
