@@ -71,6 +71,12 @@ static class Play
 
     public static bool Enabled(string path) { return Find(path).GetComponent<UIButton>().isEnabled; }
 
+    public static GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
+
+    public static CMonster[] Monsters() { return UnityEngine.Object.FindObjectsOfType<CMonster>(); }
+
+    public static int Clones(string name) { return Array.FindAll(UnityEngine.Object.FindObjectsOfType<GameObject>(), g => g.name == name).Length; }
+
     /// <summary>From the start to the game screen, through the warning and the title's first button.</summary>
     public static void ToGame(string startButton = "StartBtn(Clone)")
     {
