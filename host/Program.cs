@@ -162,7 +162,8 @@ public static partial class GameHost
             UISlider slider = g.GetComponent<UISlider>();
             if (slider != null) Console.WriteLine(Path(g) + " [slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture) + "]");
             UI2DSprite sprite = g.GetComponent<UI2DSprite>();
-            if (sprite != null) Console.WriteLine(Path(g) + " [sprite" + (sprite.sprite2D == null ? "" : " " + sprite.sprite2D.name) + "]");
+            float x = g.transform.position.x;
+            if (sprite != null) Console.WriteLine(Path(g) + " [sprite" + (sprite.sprite2D == null ? "" : " " + sprite.sprite2D.name) + "]" + (x == 0 ? "" : " x=" + x));
         }
         if (GoogleMobileAd.banner != null && GoogleMobileAd.banner.IsVisible) Console.WriteLine("[banner ad shown]");
 

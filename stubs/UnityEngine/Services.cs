@@ -217,11 +217,13 @@ namespace UnityEngine
     public class WWW
     {
         readonly byte[] bytes = new byte[0];
+        readonly string url;
         public string text { get; private set; }
         public string error { get; private set; }
 
         public WWW(string url)
         {
+            this.url = url;
             text = "";
             try
             {
@@ -239,7 +241,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A texture of the PNG's size, read from its header.</summary>
+        /// <summary>A texture of the PNG's size, read from its header, named after the file.</summary>
         public Texture2D texture
         {
             get
@@ -247,7 +249,7 @@ namespace UnityEngine
                 if (bytes.Length < 24 || bytes[1] != 'P' || bytes[2] != 'N' || bytes[3] != 'G') return new Texture2D(8, 8);
                 int width = bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
                 int height = bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23];
-                return new Texture2D(width, height);
+                return new Texture2D(width, height) { name = url.Substring(url.LastIndexOf('/') + 1) };
             }
         }
     }
