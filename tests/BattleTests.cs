@@ -91,6 +91,24 @@ public class BattleTests
     }
 
     [Fact]
+    public void HeroesAndMonstersFightAndArchersShoot()
+    {
+        Play.Start(save: "1 0 10 6 1 1 0 0 0 0 0 0 0 20 0 0");
+        Play.ToGame();
+        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
+        Play.Send("unitSlot(Clone)#2", "OnBtnMe");
+        bool shot = false, hurt = false, killed = false;
+        for (int i = 0; i < 150 && !(shot && hurt && killed); i++)
+        {
+            Play.Wait(0.1f);
+            shot |= Play.Tagged("PlayerBullet").Length > 0;
+            hurt |= Array.Exists(UnityEngine.Object.FindObjectsOfType<CPlayer>(), p => p.hp < p.maxHp);
+            killed |= UnityEngine.Object.FindObjectsOfType<CCoinDrop>().Length > 0;
+        }
+        Assert.True(shot && hurt && killed);
+    }
+
+    [Fact]
     public void CoinUnderThePointerIsCollectedAtOnce()
     {
         Play.Start();

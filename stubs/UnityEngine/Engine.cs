@@ -238,8 +238,7 @@ namespace UnityEngine
         {
             if (obj is GameObject g)
             {
-                if (g.transform.parent is null) roots.Remove(g);
-                else g.transform.parent = null;
+                if (!(g.transform.parent is null)) g.transform.parent = null;
                 roots.Remove(g);
                 MarkDestroyed(g);
             }
