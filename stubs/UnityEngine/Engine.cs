@@ -26,7 +26,7 @@ namespace UnityEngine
         public static Action<string> log = Console.WriteLine;
         /// <summary>Exceptions that callbacks threw (logged, and the frame went on).</summary>
         public static int errors;
-        public static int frameCount;
+        static int frameCount;
         public static bool quitRequested;
 
         class Routine
