@@ -170,12 +170,8 @@ namespace UnityEngine
             Engine.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void StartCoroutine(string methodName)
-        {
-            StartCoroutine((IEnumerator)GetType().GetMethod(methodName,
-                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
-                System.Reflection.BindingFlags.NonPublic).Invoke(this, null));
-        }
+        /// <summary>Calls the method by name; the routine it returns runs as a coroutine.</summary>
+        public void StartCoroutine(string methodName) { Engine.Call(this, methodName, null, false); }
 
         public void StartCoroutine(IEnumerator routine) { Engine.AddCoroutine(this, routine); }
     }
