@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A monster from the summon gate: walks left, fights the heroes and then the gem, and drops gold.
-/// Its damage, defense and hp are its CUnitData row times the wave.
+/// Its damage, defense and hp are half of its CUnitData row times the wave.
 /// </summary>
 public class CMonster : CFighter {
 	public int goldRate = 1;
@@ -21,9 +21,9 @@ public class CMonster : CFighter {
 		base.Start();
 
 		decimal wave = CCommon.curWave;
-		damage = CUnitData.value[(int)unitClass, 0] * wave;
-		defense = CUnitData.value[(int)unitClass, 1] * wave;
-		hp = CUnitData.value[(int)unitClass, 2] * wave;
+		damage = CUnitData.value[(int)unitClass, 0] * wave / 2;
+		defense = CUnitData.value[(int)unitClass, 1] * wave / 2;
+		hp = CUnitData.value[(int)unitClass, 2] * wave / 2;
 		maxHp = hp;
 		speed = (float)CUnitData.value[(int)unitClass, 6];
 	}

@@ -4,11 +4,8 @@ using UnityEngine;
 /// The gate the monsters come out of, the gem's twin: destroying it clears the wave.
 /// </summary>
 public class CSummonGate : MonoBehaviour {
-	private decimal hp;
-
-	void Start () {
-		hp = (decimal)50.0f * (decimal)CCommon.curWave;
-	}
+	// Set as the gate is made, so that a hit in its first frame only lowers it.
+	private decimal hp = (decimal)50.0f * (decimal)CCommon.curWave;
 
 	void SetDamage(decimal value) {
 		hp -= value;
@@ -21,5 +18,13 @@ public class CSummonGate : MonoBehaviour {
 
 	void SetDamageByBullet(decimal value) {
 		SetDamage(value);
+	}
+
+	void Frozen(decimal value) {
+
+	}
+
+	void Tornado(decimal value) {
+
 	}
 }

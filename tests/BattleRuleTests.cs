@@ -10,13 +10,13 @@ public class BattleRuleTests
         Play.ToGame();
         Play.Wait(2.1f);
         CMonster monster = Assert.Single(Play.Monsters());
-        Assert.Equal(20m, monster.hp);
+        Assert.Equal(10m, monster.hp);
         monster.gameObject.SendMessage("SetDamage", 5m);
-        Assert.Equal(16m, monster.hp);
-        monster.gameObject.SendMessage("SetDamageByBullet", 1m);
-        Assert.Equal(16m, monster.hp);
+        Assert.Equal(5.5m, monster.hp);
+        monster.gameObject.SendMessage("SetDamageByBullet", 0.5m);
+        Assert.Equal(5.5m, monster.hp);
         Assert.Equal(1, Play.Clones("eftPrefab_miss(Clone)"));
-        monster.gameObject.SendMessage("SetDamage", 17m);
+        monster.gameObject.SendMessage("SetDamage", 6m);
         Play.Wait(0.1f);
         Assert.Empty(Play.Monsters());
         Assert.Equal(1, Play.Clones("coin_0(Clone)"));
@@ -73,6 +73,23 @@ public class BattleRuleTests
         Play.Wait(0.1f);
         Assert.Equal(16m, knight.hp);
         Assert.Empty(Play.Tagged("MonsterBullet"));
+    }
+
+    [Fact]
+    public void NewGateWhereAHeroStandsOutlivesItsFirstFrame()
+    {
+        Play.Start(save: "1 3000000 10 0 0 0 0 20 0 0");
+        Play.ToGame();
+        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
+        Play.Send("ST_METEOR", "OnUpgradeBtn");
+        Play.Send("ST_METEOR", "OnBtnMe");
+        Play.Wait(2.1f);
+        Play.Tagged("Player")[0].transform.position = new Vector3(8f, 1f, 0f);
+        Play.Send("GameUI(Clone)", "OnPopNextWaveBtn");
+        Play.Wait(0.5f);
+        Assert.Equal("WAVE 2", Play.Text("curWave"));
+        Assert.NotNull(Play.Find("SummonGate(Clone)"));
+        Assert.Null(Play.Find("popNextWnd"));
     }
 
     [Fact]

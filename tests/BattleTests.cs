@@ -39,6 +39,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void NewGameKnightsHiredAsFoodAllowsClearWaveOne()
+    {
+        Play.Start();
+        Play.ToGame();
+        for (int i = 0; i < 60 && Play.Find("popNextWnd") == null && Play.Find("GemStone(Clone)") != null; i++)
+        {
+            Play.Send("unitSlot(Clone)#1", "OnBtnMe");
+            Play.Wait(1.6f);
+        }
+        Assert.Equal("1 WAVE CLEAR", Play.Text("popClearMsg"));
+        Assert.NotNull(Play.Find("GemStone(Clone)"));
+        Assert.Equal(0, Engine.errors);
+    }
+
+    [Fact]
     public void UpgradeAndUnlockTakeTheShownPrice()
     {
         Play.Start(save: "1 1000 10 0 0 0 0 20 0 0");
@@ -174,8 +189,8 @@ public class BattleTests
     [Fact]
     public void SkillsUnlockActAndWaitTheirCooldown()
     {
-        Play.Start(save: Rich);
-        Play.ToGame();
+        Play.Start(save: "2 3000000 10 0 0 0 0 20 0 0");
+        Play.ToGame("StartBtn(Clone)#2");
         Play.Wait(2.1f);
         Assert.Equal("UNLOCK", Play.Text("ST_ICEFIELD/btnName"));
         foreach (string skill in new[] { "ST_METEOR", "ST_ICEFIELD", "ST_TORNADO" }) Play.Send(skill, "OnUpgradeBtn");
@@ -202,6 +217,7 @@ public class BattleTests
         Play.Send("ST_METEOR", "OnBtnMe");
         Play.Wait(0.1f);
         Assert.Empty(Play.Monsters());
+        Assert.DoesNotContain(Play.log, l => l.Contains("has no receiver"));
     }
 
     [Fact]
