@@ -12,9 +12,11 @@ public static partial class GameHost
 
     const string Help = @"commands:
   wait S                  run the game for S seconds (frames of 1/30 s)
-  send PATH METHOD [ARG]  send a message, as a button does (ARG: int, decimal, true/false or word)
+  press PATH              click a button or toggle, PATH as show prints it (or its end, such as getArtifactBtn);
+                          a hidden one or a button shown off is refused
+  send PATH METHOD [ARG]  send a message that no button sends (ARG: int, decimal, true/false or word)
                           PATH as GameObject.Find takes it; ""quotes"" around spaces; name#N: the Nth of that name
-  show                    the labels, buttons, sliders and sprites on screen
+  show                    the labels, buttons, toggles, sliders and sprites on screen
   list TAG                the objects of a tag (Player, Monster, ...) and where they are
   key escape              press the back key
   mouse X Y               put the pointer at screen pixel X, Y (1280 x 720, y up)
@@ -63,6 +65,9 @@ public static partial class GameHost
             case "wait/2":
                 int frames = (int)Math.Round(double.Parse(w[1], CultureInfo.InvariantCulture) * 30);
                 for (int i = 0; i < frames && !Engine.quitRequested; i++) Engine.Frame(Step);
+                break;
+            case "press/2":
+                Press(w[1]);
                 break;
             case "send/3":
             case "send/4":
@@ -122,14 +127,27 @@ public static partial class GameHost
         return found;
     }
 
-    static void Walk(GameObject g, List<GameObject> list)
+    static void Walk(GameObject g, List<GameObject> list, bool hidden = false)
     {
-        if (g == null || !g.activeSelf) return;
+        if (g == null || !g.activeSelf && !hidden) return;
         list.Add(g);
-        foreach (Transform child in g.transform) Walk(child.gameObject, list);
+        foreach (Transform child in g.transform) Walk(child.gameObject, list, hidden);
     }
 
-    /// <summary>The path under "UI Root/Camera" that send takes, with #N where names repeat.</summary>
+    /// <summary>A click, as NGUI gives it: only to a shown button or toggle, and a button only when enabled.</summary>
+    static void Press(string path)
+    {
+        List<GameObject> ui = new List<GameObject>();
+        Walk(GameObject.Find("UI Root/Camera"), ui, true);
+        GameObject g = ui.Find(o => (Path(o) ?? "") == path || (Path(o) ?? "").EndsWith("/" + path));
+        UIButton button = g == null ? null : g.GetComponent<UIButton>();
+        if (button == null && (g == null || g.GetComponent<UIToggle>() == null)) Console.WriteLine("no button " + path);
+        else if (!g.activeInHierarchy) Console.WriteLine(path + " is hidden: refused");
+        else if (button != null && !button.isEnabled) Console.WriteLine(path + " [button off]: refused");
+        else g.SendMessage("OnClick");
+    }
+
+    /// <summary>The path under "UI Root/Camera" that press and send take, with #N where names repeat.</summary>
     static string Path(GameObject g)
     {
         string path = null;
@@ -159,6 +177,8 @@ public static partial class GameHost
             }
             UIButton button = g.GetComponent<UIButton>();
             if (button != null) Console.WriteLine(Path(g) + " [button " + (button.isEnabled ? "on" : "off") + "]");
+            UIToggle toggle = g.GetComponent<UIToggle>();
+            if (toggle != null) Console.WriteLine(Path(g) + " [toggle " + (toggle.value ? "on" : "off") + "]");
             UISlider slider = g.GetComponent<UISlider>();
             if (slider != null) Console.WriteLine(Path(g) + " [slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture) + "]");
             UI2DSprite sprite = g.GetComponent<UI2DSprite>();

@@ -62,7 +62,7 @@ public static partial class GameHost
     }
 
     /// <summary>A named child for each unset public field of widgets or objects, as a prefab wires them.</summary>
-    static void Fill(Component c)
+    static T Fill<T>(T c) where T : Component
     {
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
         {
@@ -77,6 +77,7 @@ public static partial class GameHost
                 if (w != null) f.SetValue(c, w);
             }
         }
+        return c;
     }
 
     static object Widget(Component c, Type type, string name)
@@ -91,6 +92,26 @@ public static partial class GameHost
         }
         if (type.Assembly != typeof(UILabel).Assembly || !typeof(Component).IsAssignableFrom(type)) return null;
         return Obj(name, c.gameObject).AddComponent(type);
+    }
+
+    /// <summary>A button as the prefab wires it: a click sends the message to its receiver.</summary>
+    static GameObject Wire(GameObject button, GameObject target, string message, string argument = null)
+    {
+        UIButton b = button.GetComponent<UIButton>() ?? button.AddComponent<UIButton>();
+        b.target = target;
+        b.functionName = message;
+        b.argument = argument;
+        return button;
+    }
+
+    /// <summary>A button for each message under the panel, named after it ("OnHelpBtn": "helpBtn").</summary>
+    static void Buttons(GameObject panel, GameObject target, params string[] messages)
+    {
+        foreach (string message in messages)
+        {
+            string name = char.ToLower(message[2]) + message.Substring(3);
+            Wire(Obj(name.EndsWith("tn") ? name : name + "Btn", panel), target, message);
+        }
     }
 
     static void Sheet(string name, int count)
@@ -171,14 +192,14 @@ public static partial class GameHost
     {
         GameObject help = Blank(path);
         help.AddComponent<CHelpUI>();
-        Add<UIButton>("closeBtn", help);
+        Wire(Obj("closeBtn", help), help, "OnCloseBtn");
         return help;
     }
 
     static GameObject BuildTitleUI()
     {
         GameObject startBtn = Prefab(null, Obj("StartBtn"));
-        startBtn.AddComponent<UIButton>();
+        Wire(startBtn, startBtn, "OnBtnME");
         Fill(startBtn.AddComponent<CStartBtn>());
         GameObject noticeItem = Prefab(null, Obj("NoticeItem"));
         Add<UI2DSprite>("spr", noticeItem);
@@ -190,27 +211,31 @@ public static partial class GameHost
         title.scrollPanel = Add<UIPanel>("scrollPanel", ui);
         title.uiGrid = Add<UIGrid>("uiGrid", title.scrollPanel.gameObject).gameObject;
         Fill(title);
+        Wire(title.nanooBtn, ui, "OnNanoosoBtn");
+        Buttons(ui, ui, "OnHelpBtn", "OnOptionBtn", "OnMoreGameBtn", "OnDaltaTiaNoticeBtn", "OnMoreGameDaltaTia", "OnFacebookDaltaTia");
 
         COption option = ui.AddComponent<COption>();
         option.optionPannel = Obj("optionPannel", ui);
         TweenPosition slide = option.optionPannel.AddComponent<TweenPosition>();
         slide.from = option.optionPannel.transform.localPosition = new Vector3(0, -720, 0);
-        option.OnStateBtn = Add<UIButton>("OnStateBtn", option.optionPannel).gameObject;
-        option.OffStateBtn = Add<UIButton>("OffStateBtn", option.optionPannel).gameObject;
+        option.OnStateBtn = Wire(Obj("OnStateBtn", option.optionPannel), ui, "setSndChangeState");
+        option.OffStateBtn = Wire(Obj("OffStateBtn", option.optionPannel), ui, "setSndChangeState");
+        Buttons(option.optionPannel, ui, "OnCreditBtn", "OnShareBtn", "OnHomePageBtn", "OnFacebookBtn", "OnTwitterBtn", "OnMailToBtn");
         option.creditBgObj = Obj("creditBgObj", ui);
         option.creditBgObj.AddComponent<TweenAlpha>();
         option.creditObj = Obj("creditObj", ui);
         slide = option.creditObj.AddComponent<TweenPosition>();
         slide.from = option.creditObj.transform.localPosition = new Vector3(0, 720, 0);
         Label("credit", option.creditObj, "CREDIT");
+        Wire(Obj("closeBtn", option.creditObj), ui, "OnCloseCredit");
         return ui;
     }
 
     static GameObject BuildGameUI()
     {
         GameObject unitSlot = Prefab(null, Obj("unitSlot"));
-        unitSlot.AddComponent<UIButton>();
-        Fill(unitSlot.AddComponent<CUnitBtn>());
+        Wire(unitSlot, unitSlot, "OnBtnMe");
+        Wire(Fill(unitSlot.AddComponent<CUnitBtn>()).upBtn.gameObject, unitSlot, "OnUpgradeBtn");
         Add<UI2DSprite>("Icon", Obj("unitInfo", unitSlot));
         GameObject artifactItem = Prefab(null, Obj("artifactItem"));
         Fill(artifactItem.AddComponent<CArtifactItem>());
@@ -228,10 +253,10 @@ public static partial class GameHost
         game.upgScrollPanel = Add<UIPanel>("upgScrollPanel", ui);
         game.upgUiGrid = Add<UIGrid>("upgUiGrid", game.upgScrollPanel.gameObject).gameObject;
         string[] upgrades = { "upgFoodSpeed", "upgMaxFood", "upgGainGold" };
+        string[] upgradeMessages = { "OnUpgradeFoodSpeedBtn", "OnUpgradeMaxFoodBtn", "OnUpgradeGainGoldBtn" };
         for (int i = 0; i < 3; i++)
         {
-            GameObject slot = Obj(upgrades[i], game.upgUiGrid);
-            slot.AddComponent<UIButton>();
+            GameObject slot = Wire(Obj(upgrades[i], game.upgUiGrid), ui, upgradeMessages[i]);
             Fill(slot.AddComponent<CUpgradeBtn>());
             game.upgBtnListSlot[i] = slot;
         }
@@ -240,18 +265,18 @@ public static partial class GameHost
         for (int i = 0; i < 3; i++)
         {
             GameObject slot = Obj(((enumSkillType)(i + 1)).ToString(), game.skillUiGrid);
-            slot.AddComponent<UIButton>();
+            Wire(slot, slot, "OnBtnMe");
             CSkillBtn skill = slot.AddComponent<CSkillBtn>();
             skill.skillType = (enumSkillType)(i + 1);
-            Fill(skill);
+            Wire(Fill(skill).upBtn.gameObject, slot, "OnUpgradeBtn");
             game.skillBtnListSlot[i] = slot;
         }
         game.artifactScrollPanel = Add<UIPanel>("artifactScrollPanel", ui);
         game.artifactUiGrid = Add<UIGrid>("artifactUiGrid", game.artifactScrollPanel.gameObject).gameObject;
         game.pausePanel = Obj("pausePanel", ui);
         game.pausePanel.SetActive(false);
-        Add<UIButton>("resumeBtn", game.pausePanel);
-        Add<UIButton>("homeBtn", game.pausePanel);
+        Wire(Obj("resumeBtn", game.pausePanel), ui, "OnResumeBtn");
+        Wire(Obj("homeBtn", game.pausePanel), ui, "OnHomeBtn");
         game.helpCreateUnit = Obj("helpCreateUnit", ui);
         game.helpCreateUnitTxt = Label("helpCreateUnitTxt", game.helpCreateUnit);
         game.helpUpgUnit = Obj("helpUpgUnit", ui);
@@ -260,9 +285,21 @@ public static partial class GameHost
         game.popNextWnd.SetActive(false);
         game.popClearMsg = Label("popClearMsg", game.popNextWnd);
         game.popNextMsg = Label("popNextMsg", game.popNextWnd);
-        Add<UIButton>("nextWaveBtn", game.popNextWnd);
+        Wire(Obj("nextWaveBtn", game.popNextWnd), ui, "OnPopNextWaveBtn");
+        game.getArtifactBtn = Wire(Obj("getArtifactBtn", ui), ui, "OnRandomArtifact");
+        game.artifactBuyBtn = game.getArtifactBtn.GetComponent<UIButton>();
         Fill(game);
         Label("Label", game.getArtifactBtn, "GET");
+        Buttons(ui, ui, "OnPauseBtn", "OnHelpBtn", "OnBuyGoldBtn", "OnIap_1_btn", "OnIap_2_btn", "OnIap_3_btn", "OnIap_4_btn", "OnIap_5_btn", "OnIap_6_btn");
+        Wire(game.speedDefaultBtn, ui, "OnSpeedBtn");
+        Wire(game.speedDoubleBtn, ui, "OnSpeedBtn");
+        Wire(game.buyTicketBtn.gameObject, ui, "OnBuyTicketBtn");
+        Wire(game.buyTicket10Btn.gameObject, ui, "OnBuyTicket10Btn");
+        Wire(game.buyFoodBtn, ui, "OnBuyFoodBtn");
+        Wire(game.resetSkillCoolBtn, ui, "OnResetSkillCoolBtn");
+        Wire(game.viewAdBtn.gameObject, ui, "OnViewAdBtn");
+        game.autoUseTicketBtn.target = ui;
+        game.autoUseTicketBtn.functionName = "OnAutoUseTicketToggleBtn";
 
         CGameUiLanTrans lanTrans = ui.AddComponent<CGameUiLanTrans>();
         lanTrans.upgradeSpeedBtn = game.upgBtnListSlot[0].GetComponent<UIButton>();
@@ -287,11 +324,11 @@ public static partial class GameHost
         CUiManager uiManager = uiRoot.AddComponent<CUiManager>();
         GameObject warning = Prefab(null, Obj("WarningUI"));
         Fill(warning.AddComponent<CWarning>());
+        Wire(Obj("touchBtn", warning), warning, "OnTouchScreen");
         uiManager.WarningUI = warning;
         uiManager.TitleUI = BuildTitleUI();
         uiManager.GameUI = BuildGameUI();
         uiManager.ResultUI = Prefab(null, Obj("ResultUI"));
-        Add<UIButton>("homeBtn", uiManager.ResultUI);
 
         GameObject uiCamera = Obj("Camera", uiRoot);
         CRealTimeRank rank = Obj("RealTimeRank", uiCamera).AddComponent<CRealTimeRank>();
@@ -302,6 +339,7 @@ public static partial class GameHost
         GameObject loading = Add<UI2DSprite>("Loading", uiCamera).gameObject;
 
         GameObject modeControl = Obj("ModeControl");
+        Wire(Obj("homeBtn", uiManager.ResultUI), modeControl, "Set", "TitleMode");
         modeControl.AddComponent<CModeControl>().loading = loading;
         CModeObject[] modes = {
             Obj("TitleMode", modeControl).AddComponent<CTitleMode>(),

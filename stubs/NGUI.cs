@@ -1,5 +1,6 @@
 // Stand-in for NGUI, the game's UI library: the widgets' state that the scripts set and read.
-// Nothing is drawn; the host's "show" command prints the labels, buttons, sliders and sprites.
+// Nothing is drawn; the host's "show" command prints the labels, buttons, toggles, sliders and
+// sprites, and its "press" command clicks a button.
 using UnityEngine;
 
 public class UILabel : MonoBehaviour
@@ -17,6 +18,13 @@ public class UIButton : MonoBehaviour
 {
     public bool isEnabled = true;
     public string normalSprite;
+    // What a click sends and to whom, as the prefab wires it (NGUI's On Click notify).
+    public GameObject target;
+    public string functionName;
+    public string argument;
+
+    /// <summary>A click, which NGUI gives only to a shown, enabled button.</summary>
+    void OnClick() { target.SendMessage(functionName, argument); }
 }
 
 public class UISlider : MonoBehaviour
@@ -27,6 +35,18 @@ public class UISlider : MonoBehaviour
 public class UIToggle : MonoBehaviour
 {
     public bool startsActive;
+    public bool value;
+    public GameObject target;
+    public string functionName;
+
+    void Start() { value = startsActive; }
+
+    /// <summary>A click flips the toggle and tells its receiver.</summary>
+    void OnClick()
+    {
+        value = !value;
+        target.SendMessage(functionName);
+    }
 }
 
 public class UIPanel : MonoBehaviour

@@ -19,7 +19,7 @@ public class ArtifactTests
         Play.ToGame();
         Assert.Equal("10", Play.Text("artifactPrice"));
         Assert.True(Play.Enabled("getArtifactBtn"));
-        Play.Send("GameUI(Clone)", "OnRandomArtifact");
+        Play.Press("getArtifactBtn");
         Play.Wait(0.1f);
         Assert.Equal("20", Play.Text("curTicket"));
         Assert.Equal("11", Play.Text("artifactPrice"));
@@ -40,12 +40,18 @@ public class ArtifactTests
     }
 
     [Fact]
-    public void TooFewTicketsDisableTheButtonAndRedden()
+    public void PressesOnAButtonShownOffOrHiddenAreRefused()
     {
         Play.Start(save: Save(9, "0"));
         Play.ToGame();
         Assert.False(Play.Enabled("getArtifactBtn"));
         Assert.Equal(Color.red.g, Play.Find("getArtifactBtn/Label").GetComponent<UILabel>().color.g);
+        Play.Press("getArtifactBtn");
+        Play.Press("GameUI(Clone)/popNextWnd/nextWaveBtn");
+        Play.Wait(0.5f);
+        Assert.Equal("9", Play.Text("curTicket"));
+        Assert.Empty(CCommon.artifactList);
+        Assert.Equal("WAVE 1", Play.Text("curWave"));
     }
 
     [Theory]
@@ -63,15 +69,14 @@ public class ArtifactTests
     {
         Play.Start(save: Save(100, AllAt(10, 9)));
         Play.ToGame();
-        Play.Send("GameUI(Clone)", "OnRandomArtifact");
+        Play.Press("getArtifactBtn");
         Assert.Equal(10, CCommon.artifactList[21].level);
         Assert.Equal(0, CCommon.curTicket);
+        CCommon.curTicket = 100;
         Play.Wait(0.1f);
         Assert.False(Play.Enabled("getArtifactBtn"));
-        CCommon.curTicket = 100;
-        Play.Send("GameUI(Clone)", "OnRandomArtifact");
+        Play.Press("getArtifactBtn");
         Assert.Equal(100, CCommon.curTicket);
-        Assert.Contains("OnRandomArtifact fail", Play.log);
     }
 
     [Fact]
@@ -82,7 +87,8 @@ public class ArtifactTests
         Assert.Equal("120", Play.Text("unitSlot(Clone)#1/price"));
         foreach (string slot in new[] { "upgFoodSpeed", "upgMaxFood", "upgGainGold" }) Assert.Equal("900", Play.Text(slot + "/price"));
         CCommon.curGold = 120;
-        Play.Send("unitSlot(Clone)#1", "OnUpgradeBtn");
+        Play.Wait(0.1f);
+        Play.Press("unitSlot(Clone)#1/upBtn");
         Assert.Equal(0m, CCommon.curGold);
         Assert.Equal(2, CCommon.unitList[0].level);
     }
@@ -102,7 +108,7 @@ public class ArtifactTests
         Play.ToGame();
         for (int hire = 1; hire <= 6; hire++)
         {
-            Play.Send("unitSlot(Clone)#1", "OnBtnMe");
+            Play.Press("unitSlot(Clone)#1");
             Play.Wait(1.05f);
         }
         Assert.Equal(1f, CCommon.unitList[0].coolTimeMax, 3);

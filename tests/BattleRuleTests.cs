@@ -42,8 +42,8 @@ public class BattleRuleTests
     {
         Play.Start(save: "1 0 10 6 1 0 0 0 1 0 0 0 0 20 0 0");
         Play.ToGame();
-        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
-        Play.Send("unitSlot(Clone)#5", "OnBtnMe");
+        Play.Press("unitSlot(Clone)#1");
+        Play.Press("unitSlot(Clone)#5");
         Play.Wait(0.1f);
         CPlayer knight = Play.Tagged("Player")[0].GetComponent<CPlayer>();
         knight.hp = 5m;
@@ -61,7 +61,7 @@ public class BattleRuleTests
     {
         Play.Start();
         Play.ToGame();
-        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
+        Play.Press("unitSlot(Clone)#1");
         Play.Wait(0.1f);
         CPlayer knight = Play.Tagged("Player")[0].GetComponent<CPlayer>();
         GameObject bullet = (GameObject)Object.Instantiate(knight.bulletPrefab, knight.transform.position, Quaternion.identity);
@@ -80,12 +80,13 @@ public class BattleRuleTests
     {
         Play.Start(save: "1 3000000 10 0 0 0 0 20 0 0");
         Play.ToGame();
-        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
-        Play.Send("ST_METEOR", "OnUpgradeBtn");
-        Play.Send("ST_METEOR", "OnBtnMe");
+        Play.Press("unitSlot(Clone)#1");
+        Play.Press("ST_METEOR/upBtn");
+        Play.Wait(0.1f);
+        Play.Press("ST_METEOR");
         Play.Wait(2.1f);
         Play.Tagged("Player")[0].transform.position = new Vector3(8f, 1f, 0f);
-        Play.Send("GameUI(Clone)", "OnPopNextWaveBtn");
+        Play.Press("nextWaveBtn");
         Play.Wait(0.5f);
         Assert.Equal("WAVE 2", Play.Text("curWave"));
         Assert.NotNull(Play.Find("SummonGate(Clone)"));

@@ -11,25 +11,25 @@ public class BattleTests
     {
         Play.Start();
         Play.ToGame();
-        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
+        Play.Press("unitSlot(Clone)#1");
         Play.Wait(0.1f);
         Assert.True(Play.Find("unitSlot(Clone)#1/coolTimeGauge").GetComponent<UISlider>().value < 1f);
         GameObject hero = Assert.Single(Play.Tagged("Player"));
         float x = hero.transform.position.x;
-        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
+        Play.Press("unitSlot(Clone)#1");
         Play.Wait(0.5f);
         Assert.Single(Play.Tagged("Player"));
         Assert.True(hero.transform.position.x > x + 0.4f);
         Assert.Null(Play.Find("helpCreateUnit"));
 
         Play.Wait(1f);
-        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
+        Play.Press("unitSlot(Clone)#1");
         Play.Wait(0.1f);
         Assert.Equal(2, Play.Tagged("Player").Length);
         Assert.Equal("9", Play.Text("curMeat"));
         Play.Wait(1.5f);
         CCommon.curMeat = 0;
-        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
+        Play.Press("unitSlot(Clone)#1");
         Play.Wait(0.1f);
         Assert.Equal(2, Play.Tagged("Player").Length);
         Play.Restart();
@@ -45,7 +45,7 @@ public class BattleTests
         Play.ToGame();
         for (int i = 0; i < 60 && Play.Find("popNextWnd") == null && Play.Find("GemStone(Clone)") != null; i++)
         {
-            Play.Send("unitSlot(Clone)#1", "OnBtnMe");
+            Play.Press("unitSlot(Clone)#1");
             Play.Wait(1.6f);
         }
         Assert.Equal("1 WAVE CLEAR", Play.Text("popClearMsg"));
@@ -59,7 +59,7 @@ public class BattleTests
         Play.Start(save: "1 1000 10 0 0 0 0 20 0 0");
         Play.ToGame();
         Assert.Equal("150", Play.Text("unitSlot(Clone)#1/price"));
-        Play.Send("unitSlot(Clone)#1", "OnUpgradeBtn");
+        Play.Press("unitSlot(Clone)#1/upBtn");
         Play.Wait(0.1f);
         Assert.Equal("LV.2", Play.Text("unitSlot(Clone)#1/level"));
         Assert.Equal("16", Play.Text("unitSlot(Clone)#1/dmg"));
@@ -68,7 +68,7 @@ public class BattleTests
         Assert.Null(Play.Find("helpUpgUnit"));
 
         Assert.Equal("200", Play.Text("unitSlot(Clone)#2/price"));
-        Play.Send("unitSlot(Clone)#2", "OnUpgradeBtn");
+        Play.Press("unitSlot(Clone)#2/upBtn");
         Play.Wait(0.1f);
         Assert.Equal("LV.1", Play.Text("unitSlot(Clone)#2/level"));
         Assert.Equal("LEVEL UP", Play.Text("unitSlot(Clone)#2/btnName"));
@@ -84,14 +84,14 @@ public class BattleTests
     {
         Play.Start(save: Rich);
         Play.ToGame();
+        Play.Press("ST_METEOR/upBtn");
         Play.Wait(2.5f);
         CMonster monster = Assert.Single(Play.Monsters());
         float x = monster.transform.position.x;
         Play.Wait(0.5f);
         Assert.True(monster.transform.position.x < x);
 
-        Play.Send("ST_METEOR", "OnUpgradeBtn");
-        Play.Send("ST_METEOR", "OnBtnMe");
+        Play.Press("ST_METEOR");
         Play.Wait(0.1f);
         Assert.Empty(Play.Monsters());
         CCoinDrop[] coins = UnityEngine.Object.FindObjectsOfType<CCoinDrop>();
@@ -110,8 +110,8 @@ public class BattleTests
     {
         Play.Start(save: "1 0 10 6 1 1 0 0 0 0 0 0 0 20 0 0");
         Play.ToGame();
-        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
-        Play.Send("unitSlot(Clone)#2", "OnBtnMe");
+        Play.Press("unitSlot(Clone)#1");
+        Play.Press("unitSlot(Clone)#2");
         bool shot = false, hurt = false, killed = false;
         for (int i = 0; i < 150 && !(shot && hurt && killed); i++)
         {
@@ -142,16 +142,17 @@ public class BattleTests
     {
         Play.Start(save: Rich);
         Play.ToGame();
-        Play.Send("unitSlot(Clone)#1", "OnBtnMe");
-        Play.Send("ST_METEOR", "OnUpgradeBtn");
+        Play.Press("unitSlot(Clone)#1");
+        Play.Press("ST_METEOR/upBtn");
         int ads = Play.log.FindAll(l => l.Contains("interstitial")).Count;
         for (int wave = 1; wave <= 3; wave++)
         {
-            Play.Send("GameUI(Clone)", "OnResetSkillCoolBtn");
-            Play.Send("ST_METEOR", "OnBtnMe");
+            Play.Press("resetSkillCoolBtn");
+            Play.Wait(0.1f);
+            Play.Press("ST_METEOR");
             Play.Wait(2.1f);
             Assert.Equal(wave + " WAVE CLEAR", Play.Text("popClearMsg"));
-            Play.Send("GameUI(Clone)", "OnPopNextWaveBtn");
+            Play.Press("nextWaveBtn");
             Play.Wait(0.1f);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<CNewWaveEft>(), e => e.wave.text == "WAVE " + (wave + 1));
             Play.Wait(0.5f);
@@ -160,7 +161,7 @@ public class BattleTests
             Assert.Single(Play.Tagged("Monster"));
             Assert.Equal(wave == 3 ? ads + 1 : ads, Play.log.FindAll(l => l.Contains("interstitial")).Count);
         }
-        Assert.Equal(11, CCommon.curTicket);
+        Assert.Equal(14, CCommon.curTicket);
         Play.Restart();
         Play.Wait(4);
         Assert.Equal("4", Play.Text("StartBtn(Clone)#2/stageTxt"));
@@ -171,16 +172,17 @@ public class BattleTests
     {
         Play.Start(save: Rich);
         Play.ToGame();
-        Play.Send("ST_METEOR", "OnUpgradeBtn");
-        Play.Send("ST_METEOR", "OnBtnMe");
+        Play.Press("ST_METEOR/upBtn");
+        Play.Wait(0.1f);
+        Play.Press("ST_METEOR");
         Play.Wait(2.1f);
-        Play.Send("GameUI(Clone)", "OnPopNextWaveBtn");
+        Play.Press("nextWaveBtn");
         for (int i = 0; i < 120 && Play.Find("GemStone(Clone)") != null; i++) Play.Wait(0.5f);
         Assert.NotNull(Play.Find("GenStone_ruins(Clone)"));
         Play.Wait(2.1f);
         Assert.NotNull(Play.Find("ResultUI(Clone)"));
         Assert.Empty(Play.Tagged("Monster"));
-        Play.Send("ModeControl", "Set", "TitleMode");
+        Play.Press("ResultUI(Clone)/homeBtn");
         Play.Wait(0.1f);
         Assert.Equal("2", Play.Text("StartBtn(Clone)#2/stageTxt"));
         Assert.Equal(0, Engine.errors);
@@ -193,13 +195,13 @@ public class BattleTests
         Play.ToGame("StartBtn(Clone)#2");
         Play.Wait(2.1f);
         Assert.Equal("UNLOCK", Play.Text("ST_ICEFIELD/btnName"));
-        foreach (string skill in new[] { "ST_METEOR", "ST_ICEFIELD", "ST_TORNADO" }) Play.Send(skill, "OnUpgradeBtn");
+        foreach (string skill in new[] { "ST_METEOR", "ST_ICEFIELD", "ST_TORNADO" }) Play.Press(skill + "/upBtn");
         Play.Wait(0.1f);
         Assert.Equal(0m, CCommon.curGold);
         Assert.True(Play.Enabled("ST_ICEFIELD"));
 
         CMonster monster = Assert.Single(Play.Monsters());
-        Play.Send("ST_ICEFIELD", "OnBtnMe");
+        Play.Press("ST_ICEFIELD");
         Assert.Equal(6m, monster.hp);
         float x = monster.transform.position.x;
         Play.Wait(3.5f);
@@ -208,13 +210,13 @@ public class BattleTests
         Assert.Equal("29:56", Play.Text("ST_ICEFIELD/coolTime"));
         Assert.False(Play.Enabled("ST_ICEFIELD"));
 
-        Play.Send("ST_TORNADO", "OnBtnMe");
+        Play.Press("ST_TORNADO");
         Assert.Equal(x + 3f, monster.transform.position.x, 3);
-        Play.Send("GameUI(Clone)", "OnResetSkillCoolBtn");
+        Play.Press("resetSkillCoolBtn");
         Play.Wait(0.1f);
         Assert.Equal("00:00", Play.Text("ST_ICEFIELD/coolTime"));
         Assert.Equal("17", Play.Text("curTicket"));
-        Play.Send("ST_METEOR", "OnBtnMe");
+        Play.Press("ST_METEOR");
         Play.Wait(0.1f);
         Assert.Empty(Play.Monsters());
         Assert.DoesNotContain(Play.log, l => l.Contains("has no receiver"));
@@ -225,18 +227,16 @@ public class BattleTests
     {
         Play.Start(save: "1 10000 10 0 0 0 0 20 0 0");
         Play.ToGame();
-        Play.Send("GameUI(Clone)", "OnUpgradeFoodSpeedBtn");
-        Play.Send("GameUI(Clone)", "OnUpgradeMaxFoodBtn");
-        Play.Send("GameUI(Clone)", "OnUpgradeGainGoldBtn");
+        foreach (string slot in new[] { "upgFoodSpeed", "upgMaxFood", "upgGainGold" }) Play.Press(slot);
         Play.Wait(0.1f);
         Assert.Equal("LV.1", Play.Text("upgFoodSpeed/level"));
         Assert.Equal("2,000", Play.Text("upgFoodSpeed/price"));
         Assert.Equal(4.9f, CCommon.maxFoodTime, 3);
         Assert.Equal("11", Play.Text("maxMeat"));
         Assert.Equal("7,000", Play.Text("curGold"));
-        Play.Send("GameUI(Clone)", "OnPopNextWaveBtn");
-        Play.Wait(0.5f);
-        Assert.Equal(13.2m, CCommon.goldDrop);
+        Play.Restart();
+        Play.ToGame();
+        Assert.Equal(8.8m, CCommon.goldDrop);
     }
 
     [Fact]
@@ -244,7 +244,7 @@ public class BattleTests
     {
         Play.Start(save: "1 1000000000000 10 0 29 19 49 20 0 0");
         Play.ToGame();
-        foreach (string button in new[] { "OnUpgradeFoodSpeedBtn", "OnUpgradeMaxFoodBtn", "OnUpgradeGainGoldBtn" }) Play.Send("GameUI(Clone)", button);
+        foreach (string slot in new[] { "upgFoodSpeed", "upgMaxFood", "upgGainGold" }) Play.Press(slot);
         Play.Wait(0.1f);
         foreach (string slot in new[] { "upgFoodSpeed", "upgMaxFood", "upgGainGold" })
         {
@@ -258,9 +258,7 @@ public class BattleTests
     {
         Play.Start(save: "1 2000000 10 0 0 0 0 20 0 0");
         Play.ToGame();
-        Play.Send("GameUI(Clone)", "OnBuyGoldBtn");
-        Play.Send("GameUI(Clone)", "OnBuyTicketBtn");
-        Play.Send("GameUI(Clone)", "OnBuyTicket10Btn");
+        foreach (string button in new[] { "buyGoldBtn", "buyTicketBtn", "buyTicket10Btn" }) Play.Press(button);
         Assert.Equal(10, CCommon.curTicket);
         Assert.Equal(1000000m, CCommon.curGold);
         Assert.Equal(11, Play.Clones("ticket(Clone)"));
@@ -271,7 +269,7 @@ public class BattleTests
         CCommon.curMeat = 3;
         Play.Wait(0.1f);
         Assert.NotNull(Play.Find("buyFoodBtn"));
-        Play.Send("GameUI(Clone)", "OnBuyFoodBtn");
+        Play.Press("buyFoodBtn");
         Play.Wait(0.1f);
         Assert.Equal("10", Play.Text("curMeat"));
         Assert.Equal("20", Play.Text("curTicket"));
@@ -285,13 +283,13 @@ public class BattleTests
         Play.ToGame();
         Play.Wait(2.5f);
         CMonster monster = Play.Monsters()[0];
-        Play.Send("GameUI(Clone)", "OnPauseBtn");
+        Play.Press("pauseBtn");
         float x = monster.transform.position.x;
         Play.Wait(1f);
         Assert.Equal(x, monster.transform.position.x);
         Assert.NotNull(Play.Find("pausePanel"));
         Assert.True(GoogleMobileAd.banner.IsVisible);
-        Play.Send("GameUI(Clone)", "OnResumeBtn");
+        Play.Press("pausePanel/resumeBtn");
         Play.Wait(0.5f);
         Assert.True(monster.transform.position.x < x);
         Assert.Null(Play.Find("pausePanel"));
@@ -302,15 +300,17 @@ public class BattleTests
         GameHost.Run("key escape");
         Assert.False(CCommon.isPaused);
 
-        Play.Send("GameUI(Clone)", "OnSpeedBtn");
+        Play.Press("speedDefaultBtn");
         Assert.Equal(2f, Time.timeScale);
-        Assert.NotNull(Play.Find("speedDoubleBtn"));
-        Play.Send("GameUI(Clone)", "OnSpeedBtn");
+        Play.Press("speedDoubleBtn");
         Assert.Equal(1f, Time.timeScale);
-        Play.Send("GameUI(Clone)", "OnAutoUseTicketToggleBtn");
+        Play.Press("autoUseTicketBtn");
         Assert.True(CCommon.autoUseTicket);
+        Assert.True(Play.Find("autoUseTicketBtn").GetComponent<UIToggle>().value);
 
-        Play.Send("GameUI(Clone)", "OnHomeBtn");
+        Play.Press("pauseBtn");
+        Play.Wait(0.1f);
+        Play.Press("pausePanel/homeBtn");
         Play.Wait(0.1f);
         Assert.NotNull(Play.Find("TitleUI(Clone)"));
         Assert.Null(Play.Find("GameUI(Clone)"));

@@ -11,7 +11,7 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game as the host does, on a fresh save file, with the scripts' statics cleared,
-/// and acts as the player does: with the messages that the buttons send.
+/// and acts as the player does: pressing the buttons on screen.
 /// </summary>
 static class Play
 {
@@ -63,6 +63,9 @@ static class Play
 
     public static void Wait(float seconds) { GameHost.Run(FormattableString.Invariant($"wait {seconds}")); }
 
+    /// <summary>A click, as the host's press gives it: refused on a hidden button or one shown off.</summary>
+    public static void Press(string path) { GameHost.Run("press \"" + path + "\""); }
+
     public static void Send(string path, string method, object arg = null) { GameHost.Resolve(path).SendMessage(method, arg); }
 
     public static GameObject Find(string path) { return GameHost.Resolve(path); }
@@ -81,7 +84,7 @@ static class Play
     public static void ToGame(string startButton = "StartBtn(Clone)")
     {
         Wait(4);
-        Send(startButton, "OnBtnME");
+        Press(startButton);
         Wait(0.1f);
     }
 }

@@ -53,9 +53,10 @@ public class ServerTests : IDisposable
         Assert.Equal("3 1 TOP 100.00% BONUS 0.00%", Rank());
         Assert.NotNull(Play.Find("downIcon"));
         Assert.Equal(0f, Play.Find("changeRankLabel").GetComponent<UILabel>().color.g);
-        Play.Send("StartBtn(Clone)", "OnBtnME");
+        Play.ToGame();
+        Play.Press("pauseBtn");
         Play.Wait(0.1f);
-        Play.Send("GameUI(Clone)", "OnHomeBtn");
+        Play.Press("pausePanel/homeBtn");
         Play.Wait(0.2f);
         Assert.Equal("2 1 TOP 66.67% BONUS 3.33%", Rank());
         Assert.NotNull(Play.Find("upIcon"));

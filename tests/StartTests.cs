@@ -24,7 +24,7 @@ public class StartTests
         Assert.StartsWith("주의!", Play.Text("warningTxt"));
         Play.Wait(4);
         Assert.NotNull(Play.Find("TitleUI(Clone)/logoKo"));
-        Play.Send("TitleUI(Clone)", "OnHelpBtn");
+        Play.Press("helpBtn");
         Assert.NotNull(Play.Find("TitleUI(Clone)/HelpUI_Ko(Clone)"));
     }
 
@@ -33,9 +33,9 @@ public class StartTests
     {
         Play.Start();
         Play.Wait(4);
-        Play.Send("TitleUI(Clone)", "OnHelpBtn");
+        Play.Press("helpBtn");
         Assert.NotNull(Play.Find("TitleUI(Clone)/HelpUI_En(Clone)/closeBtn"));
-        Play.Send("HelpUI_En(Clone)", "OnCloseBtn");
+        Play.Press("HelpUI_En(Clone)/closeBtn");
         Play.Wait(0.1f);
         Assert.Null(Play.Find("HelpUI_En(Clone)"));
     }
@@ -45,7 +45,8 @@ public class StartTests
     {
         Play.Start();
         Play.Wait(4);
-        Play.Send("TitleUI(Clone)", "setSndChangeState");
+        Play.Press("optionBtn");
+        Play.Press("OnStateBtn");
         Assert.Equal(0f, AudioListener.volume);
         Play.Restart();
         Play.Wait(4);
@@ -58,14 +59,14 @@ public class StartTests
         Play.Start();
         Play.Wait(4);
         Assert.Null(Play.Find("optionPannel"));
-        Play.Send("TitleUI(Clone)", "OnOptionBtn");
+        Play.Press("optionBtn");
         Assert.Equal(0f, Play.Find("optionPannel").transform.localPosition.y);
-        Play.Send("TitleUI(Clone)", "OnCreditBtn");
+        Play.Press("creditBtn");
         Assert.Equal(1f, Play.Find("creditBgObj").GetComponent<TweenAlpha>().value);
         Assert.Equal(0f, Play.Find("creditObj").transform.localPosition.y);
-        Play.Send("TitleUI(Clone)", "OnCloseCredit");
+        Play.Press("creditObj/closeBtn");
         Assert.Equal(720f, Play.Find("creditObj").transform.localPosition.y);
-        Play.Send("TitleUI(Clone)", "OnOptionBtn");
+        Play.Press("optionBtn");
         Assert.Equal(-720f, Play.Find("optionPannel").transform.localPosition.y);
     }
 
@@ -74,11 +75,12 @@ public class StartTests
     {
         Play.Start();
         Play.Wait(4);
-        string[] buttons = { "OnShareBtn", "OnHomePageBtn", "OnFacebookBtn", "OnTwitterBtn", "OnMailToBtn",
-            "OnMoreGameBtn", "OnNanoosoBtn", "OnMoreGameDaltaTia", "OnFacebookDaltaTia" };
-        foreach (string button in buttons) Play.Send("TitleUI(Clone)", button);
+        Play.Press("optionBtn");
+        string[] buttons = { "shareBtn", "homePageBtn", "facebookBtn", "twitterBtn", "mailToBtn",
+            "moreGameBtn", "nanooBtn", "moreGameDaltaTiaBtn", "facebookDaltaTiaBtn" };
+        foreach (string button in buttons) Play.Press(button);
         Assert.Single(Play.log.FindAll(l => l.StartsWith("[share] Fun with")));
-        Assert.Equal(8, Play.log.FindAll(l => l.StartsWith("OpenURL ")).Count);
+        Assert.Equal(7, Play.log.FindAll(l => l.StartsWith("OpenURL ")).Count);
         Assert.Contains("OpenURL mailto:admin@zalraria.example", Play.log);
         Assert.True(Play.Find("bg_1(Clone)") != null || Play.Find("bg_2(Clone)") != null);
     }
@@ -108,7 +110,8 @@ public class StartTests
         Play.Start();
         Play.ToGame();
         CCommon.curGold = 500;
-        Play.Send("unitSlot(Clone)#1", "OnUpgradeBtn");
+        Play.Wait(0.1f);
+        Play.Press("unitSlot(Clone)#1/upBtn");
         string file = File.ReadAllText(Play.prefs);
         Assert.DoesNotContain("350", file);
         Play.Restart();

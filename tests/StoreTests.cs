@@ -12,7 +12,7 @@ public class StoreTests
         Play.ToGame();
         Assert.Equal("$0.99", Play.Text("iapPrice0"));
         Assert.Equal("$99.99", Play.Text("iapPrice5"));
-        for (int i = 1; i <= 6; i++) Play.Send("GameUI(Clone)", "OnIap_" + i + "_btn");
+        for (int i = 1; i <= 6; i++) Play.Press("iap_" + i + "_btn");
         Play.Wait(0.1f);
         Assert.Equal(6, Play.log.FindAll(l => l.StartsWith("[message] Product Purchase Failed")).Count);
         Assert.Equal("20", Play.Text("curTicket"));
@@ -24,10 +24,10 @@ public class StoreTests
         Play.Start();
         Play.ToGame();
         AndroidInAppPurchaseManager.instance.payNextPurchaseForTest = true;
-        Play.Send("GameUI(Clone)", "OnIap_3_btn");
+        Play.Press("iap_3_btn");
         Play.Wait(0.1f);
         Assert.Equal("170", Play.Text("curTicket"));
-        Play.Send("GameUI(Clone)", "OnIap_3_btn");
+        Play.Press("iap_3_btn");
         Play.Wait(0.1f);
         Play.Restart();
         Play.ToGame();
@@ -39,14 +39,14 @@ public class StoreTests
     {
         Play.Start();
         Play.ToGame();
-        Play.Send("GameUI(Clone)", "OnViewAdBtn");
+        Play.Press("viewAdBtn");
         Play.Wait(0.1f);
         Assert.Equal("25", Play.Text("curTicket"));
         Assert.Contains("[ad] a video ad was shown", Play.log);
         Assert.Equal(0f, Play.Find("viewAdGauge").GetComponent<UISlider>().value);
         Play.Restart();
         Play.ToGame();
-        Play.Send("GameUI(Clone)", "OnViewAdBtn");
+        Play.Press("viewAdBtn");
         Assert.Equal(25, CCommon.curTicket);
 
         File.AppendAllText(Play.prefs, "adtime=" + DateTime.Now.AddMinutes(-30).Ticks + "\n");
@@ -56,7 +56,7 @@ public class StoreTests
         File.AppendAllText(Play.prefs, "adtime=" + DateTime.Now.AddMinutes(-61).Ticks + "\n");
         Play.Restart();
         Play.ToGame();
-        Play.Send("GameUI(Clone)", "OnViewAdBtn");
+        Play.Press("viewAdBtn");
         Assert.Equal(30, CCommon.curTicket);
     }
 
