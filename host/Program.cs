@@ -186,6 +186,9 @@ public static partial class GameHost
             if (sprite != null) Console.WriteLine(Path(g) + " [sprite" + (sprite.sprite2D == null ? "" : " " + sprite.sprite2D.name) + "]" + (x == 0 ? "" : " x=" + x));
         }
         if (GoogleMobileAd.banner != null && GoogleMobileAd.banner.IsVisible) Console.WriteLine("[banner ad shown]");
+        Camera viewport = GameObject.Find("ViewportCamera").GetComponent<Camera>();
+        Rect r = viewport.rect;
+        Console.WriteLine(FormattableString.Invariant($"ViewportCamera [rect {r.x:0.000} {r.y:0.000} {r.width:0.000} {r.height:0.000}, size {viewport.orthographicSize:0.000}]"));
 
         SortedDictionary<string, int> clones = new SortedDictionary<string, int>();
         foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<GameObject>())

@@ -353,5 +353,14 @@ public static partial class GameHost
         Obj("ADManager").AddComponent<CADManager>();
         Obj("BGManager").AddComponent<CBGManager>();
         Obj("WebNotice").AddComponent<CNoticeManager>().noticeUrl = "http://zalraria.example/notice/list.txt";
+
+        // NGUI's viewport camera: its rect and size follow two corners, as the main camera sees them.
+        GameObject viewportCamera = Obj("ViewportCamera");
+        viewportCamera.AddComponent<Camera>();
+        UIViewport viewport = viewportCamera.AddComponent<UIViewport>();
+        viewport.topLeft = Obj("topLeft", viewportCamera).transform;
+        viewport.topLeft.position = new Vector3(-4f, 2.5f, 0f);
+        viewport.bottomRight = Obj("bottomRight", viewportCamera).transform;
+        viewport.bottomRight.position = new Vector3(4f, -2.5f, 0f);
     }
 }
