@@ -139,7 +139,7 @@ public static partial class GameHost
     {
         List<GameObject> ui = new List<GameObject>();
         Walk(GameObject.Find("UI Root/Camera"), ui, true);
-        GameObject g = ui.Find(o => (Path(o) ?? "") == path || (Path(o) ?? "").EndsWith("/" + path));
+        GameObject g = ui.Find(o => ("/" + Path(o)).EndsWith("/" + path));
         UIButton button = g == null ? null : g.GetComponent<UIButton>();
         if (button == null && (g == null || g.GetComponent<UIToggle>() == null)) Console.WriteLine("no button " + path);
         else if (!g.activeInHierarchy) Console.WriteLine(path + " is hidden: refused");

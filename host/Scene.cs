@@ -110,7 +110,7 @@ public static partial class GameHost
         foreach (string message in messages)
         {
             string name = char.ToLower(message[2]) + message.Substring(3);
-            Wire(Obj(name.EndsWith("tn") ? name : name + "Btn", panel), target, message);
+            Wire(Obj(name.ToLower().EndsWith("btn") ? name : name + "Btn", panel), target, message);
         }
     }
 

@@ -85,7 +85,7 @@ public class ArtifactTests
         Play.Start(save: Save(0, "4 1 5 2 5 3 5 5 10"));
         Play.ToGame();
         Assert.Equal("120", Play.Text("unitSlot(Clone)#1/price"));
-        foreach (string slot in new[] { "upgFoodSpeed", "upgMaxFood", "upgGainGold" }) Assert.Equal("900", Play.Text(slot + "/price"));
+        foreach (string slot in Play.Shop) Assert.Equal("900", Play.Text(slot + "/price"));
         CCommon.curGold = 120;
         Play.Wait(0.1f);
         Play.Press("unitSlot(Clone)#1/upBtn");

@@ -227,7 +227,7 @@ public class BattleTests
     {
         Play.Start(save: "1 10000 10 0 0 0 0 20 0 0");
         Play.ToGame();
-        foreach (string slot in new[] { "upgFoodSpeed", "upgMaxFood", "upgGainGold" }) Play.Press(slot);
+        foreach (string slot in Play.Shop) Play.Press(slot);
         Play.Wait(0.1f);
         Assert.Equal("LV.1", Play.Text("upgFoodSpeed/level"));
         Assert.Equal("2,000", Play.Text("upgFoodSpeed/price"));
@@ -244,9 +244,9 @@ public class BattleTests
     {
         Play.Start(save: "1 1000000000000 10 0 29 19 49 20 0 0");
         Play.ToGame();
-        foreach (string slot in new[] { "upgFoodSpeed", "upgMaxFood", "upgGainGold" }) Play.Press(slot);
+        foreach (string slot in Play.Shop) Play.Press(slot);
         Play.Wait(0.1f);
-        foreach (string slot in new[] { "upgFoodSpeed", "upgMaxFood", "upgGainGold" })
+        foreach (string slot in Play.Shop)
         {
             Assert.Equal("LV.MAX", Play.Text(slot + "/price"));
             Assert.False(Play.Enabled(slot));

@@ -16,6 +16,8 @@ using UnityEngine;
 static class Play
 {
     public static string prefs;
+    /// <summary>The shop's three upgrade slots.</summary>
+    public static readonly string[] Shop = { "upgFoodSpeed", "upgMaxFood", "upgGainGold" };
     public static readonly List<string> log = new List<string>();
 
     /// <summary>The scripts' statics as the program starts with them.</summary>
@@ -65,8 +67,6 @@ static class Play
 
     /// <summary>A click, as the host's press gives it: refused on a hidden button or one shown off.</summary>
     public static void Press(string path) { GameHost.Run("press \"" + path + "\""); }
-
-    public static void Send(string path, string method, object arg = null) { GameHost.Resolve(path).SendMessage(method, arg); }
 
     public static GameObject Find(string path) { return GameHost.Resolve(path); }
 

@@ -97,7 +97,7 @@ public class StartTests
         Assert.Equal("LV.1", Play.Text("unitSlot(Clone)#1/level"));
         for (int i = 2; i <= 6; i++) Assert.Equal("UNLOCK", Play.Text("unitSlot(Clone)#" + i + "/btnName"));
         Assert.Null(Play.Find("unitSlot(Clone)#7"));
-        foreach (string upgrade in new[] { "upgFoodSpeed", "upgMaxFood", "upgGainGold" }) Assert.Equal("1,000", Play.Text(upgrade + "/price"));
+        foreach (string upgrade in Play.Shop) Assert.Equal("1,000", Play.Text(upgrade + "/price"));
         Assert.Equal("METEOR", Play.Text("ST_METEOR/name"));
         Assert.Equal("ICE FIELD", Play.Text("ST_ICEFIELD/name"));
         Assert.Equal("TORNADO", Play.Text("ST_TORNADO/name"));
