@@ -77,7 +77,7 @@ public class CGameUI : MonoBehaviour
     Sprite[] heroSprSheet;
     Sprite[] artifactIconSheet;
 
-    Vector2 screenSize = new Vector2(Screen.width, Screen.height);
+    Vector2 screenSize;
 
     public GameObject buyFoodBtn;
     public GameObject resetSkillCoolBtn;
@@ -107,6 +107,7 @@ public class CGameUI : MonoBehaviour
         // roughly −(width/2 − 80) for the unit grid and 190 more for the artifact grid. Ratios
         // that fall between bands, such as 1.4–1.55, exactly 1.66, or exactly 1.7, keep the 1080
         // defaults.
+        screenSize = new Vector2(Screen.width, Screen.height);
         float rate = screenSize.x/screenSize.y; 
 
         float width = 1080.0f;

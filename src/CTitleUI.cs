@@ -14,7 +14,7 @@ public class CTitleUI : MonoBehaviour
 	public GameObject noticeArea;
 	public GameObject noticeItemPrefab;
 
-	private Vector2 screenSize = new Vector2(Screen.width, Screen.height);
+	private Vector2 screenSize;
 	private float noticWaitTime = 0f;
 
 	private List<GameObject> noticeList = new List<GameObject>();
@@ -40,6 +40,7 @@ public class CTitleUI : MonoBehaviour
 
         // The scroll panel width follows the aspect ratio, e.g. 1920x1080 gives 1.78 and width
         // 1280. Ratios from 1.4 to 1.55, and the exact values 1.66 and 1.77, keep 1080.
+        screenSize = new Vector2(Screen.width, Screen.height);
         float ratio = screenSize.x / screenSize.y;
         float sizeX = 1080f;
         float sizeY = 300f;

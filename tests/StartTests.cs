@@ -105,6 +105,22 @@ public class StartTests
     }
 
     [Fact]
+    public void ScreensLayOutForTheScreenSizeAtTheirStart()
+    {
+        Play.Start();
+        while (Play.Find("TitleUI(Clone)") == null) Play.Wait(1 / 30f);
+        Screen.width = 1024;
+        Screen.height = 768;
+        Play.Wait(0.1f);
+        Assert.Equal(960f, Play.Find("TitleUI(Clone)/scrollPanel").GetComponent<UIPanel>().clipping.width);
+        Play.Press("StartBtn(Clone)");
+        Screen.width = 1280;
+        Screen.height = 720;
+        Play.Wait(0.1f);
+        Assert.Equal(-560f, Play.Find("unitUiGrid").transform.localPosition.x);
+    }
+
+    [Fact]
     public void ProgressIsSavedEncryptedAndLoaded()
     {
         Play.Start();
