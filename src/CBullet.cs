@@ -22,7 +22,7 @@ public class CBullet : MonoBehaviour {
 		damage = _damage;
 		criticalDamage = cd;
 		criticalRate = cr;
-		Rigidbody2D body = (Rigidbody2D)GetComponent (typeof(Rigidbody2D));
+		Rigidbody2D body = GetComponent<Rigidbody2D>();
 		if (direction) 
 		{
 			body.velocity = new Vector2(15f,0f);

@@ -226,7 +226,7 @@ public class CCommon : MonoBehaviour {
 		float mmRate = 1f + GetArtifactValue("max_food") / 100f;
 
 		Debug.Log("max_food price bonus : " + mmRate);
-		maxMeat = (int)((float)maxMeat * mmRate);
+		maxMeat = (int)(maxMeat * mmRate);
 
 		maxFoodTime = 5 - foodGrowLevel * 0.1f;
 

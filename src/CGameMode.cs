@@ -39,27 +39,27 @@ public class CGameMode : CModeObject {
 	 *	초기화
 	 */
 	void Start () {
-		goldObj[0] = Resources.Load("Prefabs/Gold/coin_0") as Object;
-		goldObj[1] = Resources.Load("Prefabs/Gold/coin_1") as Object;
-		goldObj[2] = Resources.Load("Prefabs/Gold/coin_2") as Object;
-		goldObj[3] = Resources.Load("Prefabs/Gold/coin_3") as Object;
-		goldObj[4] = Resources.Load("Prefabs/Gold/ticket") as Object;
+		goldObj[0] = Resources.Load("Prefabs/Gold/coin_0");
+		goldObj[1] = Resources.Load("Prefabs/Gold/coin_1");
+		goldObj[2] = Resources.Load("Prefabs/Gold/coin_2");
+		goldObj[3] = Resources.Load("Prefabs/Gold/coin_3");
+		goldObj[4] = Resources.Load("Prefabs/Gold/ticket");
 		
-		unitObject[0] = Resources.Load("Prefabs/Player/Player_Knight") as Object;
-		unitObject[1] = Resources.Load("Prefabs/Player/Player_Archer") as Object;
-		unitObject[2] = Resources.Load("Prefabs/Player/Player_Defender") as Object;
-		unitObject[3] = Resources.Load("Prefabs/Player/Player_Dealer") as Object;
-		unitObject[4] = Resources.Load("Prefabs/Player/Player_Healer") as Object;
-		unitObject[6] = Resources.Load("Prefabs/Player/Player_Spearman") as Object;
+		unitObject[0] = Resources.Load("Prefabs/Player/Player_Knight");
+		unitObject[1] = Resources.Load("Prefabs/Player/Player_Archer");
+		unitObject[2] = Resources.Load("Prefabs/Player/Player_Defender");
+		unitObject[3] = Resources.Load("Prefabs/Player/Player_Dealer");
+		unitObject[4] = Resources.Load("Prefabs/Player/Player_Healer");
+		unitObject[6] = Resources.Load("Prefabs/Player/Player_Spearman");
 
-		effectObj[0] = Resources.Load( "effect/eftPrefab_heal" ) as Object;
-		effectObj[1] = Resources.Load( "effect/eftPrefab_miss" ) as Object;
-		effectObj[2] = Resources.Load( "effect/eftPrefab_lifeUp" ) as Object;
-		effectObj[3] = Resources.Load( "effect/eftPrefab_changeVamp" ) as Object;
-		effectObj[4] = Resources.Load( "effect/eftPrefab_blood" ) as Object;
-		effectObj[5] = Resources.Load("effect/eftPrefab_spear") as Object;
-		effectObj[6] = Resources.Load("effect/eftPrefab_critical") as Object;
-		effectObj[7] = Resources.Load("effect/eftPrefab_spellCurse") as Object;
+		effectObj[0] = Resources.Load( "effect/eftPrefab_heal" );
+		effectObj[1] = Resources.Load( "effect/eftPrefab_miss" );
+		effectObj[2] = Resources.Load( "effect/eftPrefab_lifeUp" );
+		effectObj[3] = Resources.Load( "effect/eftPrefab_changeVamp" );
+		effectObj[4] = Resources.Load( "effect/eftPrefab_blood" );
+		effectObj[5] = Resources.Load("effect/eftPrefab_spear");
+		effectObj[6] = Resources.Load("effect/eftPrefab_critical");
+		effectObj[7] = Resources.Load("effect/eftPrefab_spellCurse");
 
 		enemyGroup.Add( Resources.LoadAll("Prefabs/EnemyGroup/Beast") );
 		enemyGroup.Add( Resources.LoadAll("Prefabs/EnemyGroup/MagicOne") );
@@ -67,7 +67,7 @@ public class CGameMode : CModeObject {
 		enemyGroup.Add( Resources.LoadAll("Prefabs/EnemyGroup/LizardMan") );
 		enemyGroup.Add( Resources.LoadAll("Prefabs/EnemyGroup/DarkAlliance") );
 		enemyGroup.Add( Resources.LoadAll("Prefabs/EnemyGroup/Undead") );
-		treasureEnemyObj	= Resources.Load("Prefabs/EnemyGroup/chest_trap") as Object;
+		treasureEnemyObj	= Resources.Load("Prefabs/EnemyGroup/chest_trap");
 	}
 
 	void SetWave() {
@@ -77,12 +77,12 @@ public class CGameMode : CModeObject {
 
 		// Gold per kill grows by 4 per wave and by 10% per gold level; for wave 10 at level 5 this
 		// is 44 * 1.5 = 66.
-		CCommon.goldDrop = (4 * CCommon.curWave + 4) * ((decimal)1.0f + ((decimal)CCommon.goldGetLevel * (decimal)0.1f));
-		float tempTime = 30.0f + (float)CCommon.curWave * 0.4f;	//전체 몬스터 공급시간
+		CCommon.goldDrop = (4 * CCommon.curWave + 4) * (1m + CCommon.goldGetLevel * 0.1m);
+		float tempTime = 30.0f + CCommon.curWave * 0.4f;	//전체 몬스터 공급시간
 		// The upper bound of Random.Range on ints is exclusive, so this picks one of the six
 		// groups loaded in Start.
 		this.curGroup = Random.Range(0, 6);
-		float tempCount = (float)CCommon.curWave * 2.5f + 20.0f;		//생성되는 몬스터 수
+		float tempCount = CCommon.curWave * 2.5f + 20.0f;		//생성되는 몬스터 수
 		// The wave's spawn time is spread evenly over its monster count; for wave 10 this is 34
 		// seconds over 45 monsters, about 0.76 seconds apart.
 		this.CreateMonsterDelayMax = tempTime / tempCount;
@@ -404,7 +404,7 @@ public class CGameMode : CModeObject {
 		
 		GameObject tempObj = Instantiate(unitObject[(int)CCommon.unitList[idx].unitClass], spawnPos, Quaternion.identity) as GameObject;
 		
-		CPlayer tempCPlayer = (CPlayer)tempObj.GetComponent(typeof(CPlayer));
+		CPlayer tempCPlayer = tempObj.GetComponent<CPlayer>();
 		tempCPlayer.SetData(
 				 CCommon.unitList[idx].unitClass
 				,CCommon.unitList[idx].damage
@@ -421,7 +421,7 @@ public class CGameMode : CModeObject {
 			
 			tempObj = Instantiate(unitObject[(int)CCommon.unitList[idx].unitClass], spawnPos, Quaternion.identity) as GameObject;
 			
-			tempCPlayer = (CPlayer)tempObj.GetComponent(typeof(CPlayer));
+			tempCPlayer = tempObj.GetComponent<CPlayer>();
 			tempCPlayer.SetData(
 				 CCommon.unitList[idx].unitClass
 				,CCommon.unitList[idx].damage
@@ -446,13 +446,13 @@ public class CGameMode : CModeObject {
 
 	void BuyGold() {
 		Vector3 spawnPos = new Vector3(0, 2.5f, -5.0f);
-		decimal budget = CCommon.goldDrop * (decimal)1000;
+		decimal budget = CCommon.goldDrop * 1000;
 
 		int size;
 		int kind = 0;
 		// Each step of 10 moves up one coin tier, to a highest kind of 3; the budget is split
 		// evenly across the coins, so the total is the same.
-		int count = (int)(budget/(decimal)100) + 1;
+		int count = (int)(budget/100) + 1;
 		while (count > 5) {
 			kind++;
 			count /= 10;
@@ -474,9 +474,9 @@ public class CGameMode : CModeObject {
 	}
 	
 	private void CreateTicket(Vector3 pos) {
-		pos.z = -06.0f;
+		pos.z = -6.0f;
 		GameObject tempObj = Instantiate(goldObj[4], pos, Quaternion.identity) as GameObject;
-		tempObj.SendMessage("SetGold", (decimal)1);
+		tempObj.SendMessage("SetGold", 1m);
 	}
 
 	public void CreateGold(Vector3 pos) {
@@ -493,12 +493,12 @@ public class CGameMode : CModeObject {
 
 	private void CreateGold(Vector3 pos, decimal value) {
 		// The ranking bonus is a fraction, so a bonus of 0.2 raises the gold by 20%.
-		value *= ((decimal)1.0f + (decimal)CRealTimeRank.rankingBonus);
+		value *= (1m + (decimal)CRealTimeRank.rankingBonus);
 		int size;
 		int kind = 0;
 		// The coin count drops twentyfold per tier and is capped at 3. A value of 1000 gives a
 		// count of 4, then kind 1 with 0, raised to 1 coin worth the full 1000.
-		int count = (int)(value /(decimal)300) + 1;
+		int count = (int)(value /300) + 1;
 		while (count > 3) {
 			kind++;
 			count /= 20;

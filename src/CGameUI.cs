@@ -168,7 +168,7 @@ public class CGameUI : MonoBehaviour
 			unitItem.transform.parent = unitUiGrid.transform;
 			unitItem.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 			unitItem.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-			CUnitBtn temp = (CUnitBtn)unitItem.GetComponent (typeof(CUnitBtn));
+			CUnitBtn temp = unitItem.GetComponent<CUnitBtn>();
 			if (temp) {
                 
                 // The sprite-sheet index for each hero slot. It supports at most six units; a
@@ -264,7 +264,7 @@ public class CGameUI : MonoBehaviour
 
 		for (int i = 0; i < unitSlotList.Count; i++) {
 		
-			CUnitBtn temp = (CUnitBtn)unitSlotList[i].GetComponent(typeof(CUnitBtn));
+			CUnitBtn temp = unitSlotList[i].GetComponent<CUnitBtn>();
 			
 			if (temp) {
                 temp.UpdateData(CCommon.unitList[i].level, 
@@ -380,7 +380,7 @@ public class CGameUI : MonoBehaviour
         long ticketLeftTime = (DateTime.Now.Ticks - CCommon.lastADViewTime) / 10000 / 1000 / 60;
 
         if (ticketLeftTime < 60) {
-            viewAdGauge.value = ((float)ticketLeftTime / (float)60.0f);
+            viewAdGauge.value = (ticketLeftTime / 60.0f);
         }
         else {
             viewAdGauge.value = 1.0f;
@@ -597,7 +597,7 @@ public class CGameUI : MonoBehaviour
 		artifactItem.transform.parent = artifactUiGrid.transform;
 		artifactItem.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 		artifactItem.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-		CArtifactItem temp = (CArtifactItem)artifactItem.GetComponent(typeof(CArtifactItem));
+		CArtifactItem temp = artifactItem.GetComponent<CArtifactItem>();
 		artifactList.Add (temp);
 		artifactUiGrid.GetComponent<UIGrid> ().Reposition ();
 	}

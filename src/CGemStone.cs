@@ -6,7 +6,7 @@ public class CGemStone : MonoBehaviour {
 	private decimal maxHp;
 
 	void Start () {
-		hp			= (decimal)50.0f;
+		hp			= 50;
 		decimal wv = (decimal) CCommon.curWave;
 		// The gem's HP is 50 times the wave it spawns on, so wave 10 gives 500.
 		hp *= wv;
@@ -20,7 +20,7 @@ public class CGemStone : MonoBehaviour {
 	void SetDamage(decimal value) {
 		hp	-= value;
 		//HP가 0이하가 되면 게임오버
-		if (hp <= (decimal)0.0f) {
+		if (hp <= 0) {
 			Destroy(this.gameObject);
 			GameObject obj = GameObject.Find("GameMode");
 			obj.SendMessage("GameOver");
@@ -33,7 +33,7 @@ public class CGemStone : MonoBehaviour {
 	void SetDamageByBullet(decimal value) 
 	{
 		// Bullets do half damage to the gem.
-		value /= (decimal)2.0f;
+		value /= 2;
 		SetDamage(value);
 	}
 	

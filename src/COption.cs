@@ -61,7 +61,7 @@ public class COption : MonoBehaviour {
 
         // AudioListener.volume mutes or restores all game audio at once. CCommon.volume is only
         // ever 0 or 1 here.
-        AudioListener.volume = (float) CCommon.volume;
+        AudioListener.volume = CCommon.volume;
     }
 	
 	
@@ -114,7 +114,7 @@ public class COption : MonoBehaviour {
 			OffStateBtn.SetActive(true);
 		}
 		
-        AudioListener.volume = (float) CCommon.volume;
+        AudioListener.volume = CCommon.volume;
 
         PlayerPrefs.SetInt("sound", CCommon.volume);
         PlayerPrefs.Save();

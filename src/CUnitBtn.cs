@@ -158,7 +158,7 @@ public class CUnitBtn : MonoBehaviour
         // The cooldown is a 1.5 second base less the artifact value for the class, e.g. 0.5 gives
         // 1.0. Nothing stops it going to zero or below.
         CCommon.unitList[unitIndex].coolTimeMax = 1.5f;
-        CCommon.unitList[unitIndex].coolTimeMax -= (float)CCommon.GetArtifactValue("cooltime_" + CCommon.ClassEnum2String(CCommon.unitList[unitIndex].unitClass));
+        CCommon.unitList[unitIndex].coolTimeMax -= CCommon.GetArtifactValue("cooltime_" + CCommon.ClassEnum2String(CCommon.unitList[unitIndex].unitClass));
         CCommon.unitList[unitIndex].coolTime = CCommon.unitList[unitIndex].coolTimeMax;
    
         gameMode.SendMessage("CreatePlayer", unitIndex);
