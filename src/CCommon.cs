@@ -186,7 +186,6 @@ public class CCommon : MonoBehaviour {
 	{
 		decimal x = 1000;
 		foodGrowPrice = 1000;
-		x = 1000;
 		for (int i=0;i<foodGrowLevel;i++)
 		{
 			foodGrowPrice += x;

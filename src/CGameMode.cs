@@ -100,8 +100,7 @@ public class CGameMode : CModeObject {
 		enemySpawnPos.y			= 1.5f;
 		enemySpawnPos.z			= 0;
 
-		GameObject tempObj = Instantiate(Resources.Load("Prefabs/SummonGate"), enemySpawnPos, Quaternion.identity) as GameObject;
-		summonGate = tempObj;
+		summonGate = Instantiate(Resources.Load("Prefabs/SummonGate"), enemySpawnPos, Quaternion.identity) as GameObject;
 
 		// Each wave starts with full food and every unit ready, so a wave never inherits costs
 		// from the one before.
@@ -538,8 +537,7 @@ public class CGameMode : CModeObject {
 		playerSpawnPos.y		= 1.5f;
 		playerSpawnPos.z		= 0;
 		
-		GameObject tempObj = Instantiate(Resources.Load("Prefabs/GemStone"), playerSpawnPos, Quaternion.identity) as GameObject;
-		gemStone = tempObj;
+		gemStone = Instantiate(Resources.Load("Prefabs/GemStone"), playerSpawnPos, Quaternion.identity) as GameObject;
 	}
 
 	void DestroyAllPlayer() {

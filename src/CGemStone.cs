@@ -7,9 +7,8 @@ public class CGemStone : MonoBehaviour {
 
 	void Start () {
 		hp			= 50;
-		decimal wv = (decimal) CCommon.curWave;
 		// The gem's HP is 50 times the wave it spawns on, so wave 10 gives 500.
-		hp *= wv;
+		hp *= CCommon.curWave;
 		maxHp = hp;
 	}
 	
@@ -39,8 +38,7 @@ public class CGemStone : MonoBehaviour {
 	
 	public void OnTriggerEnter2D(Collider2D coll) {
 		// Anything touching the gem gets a zero-damage SetDamage message.
-		decimal val = 0;
-		coll.gameObject.SendMessage("SetDamage", val);
+		coll.gameObject.SendMessage("SetDamage", 0m);
 	}
 	
 	
