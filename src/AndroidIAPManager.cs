@@ -76,12 +76,12 @@ public class AndroidIAPManager {
 	private static void OnBillingConnected(BillingResult result) {
 		if(result.isSuccess) {
 			AndroidInAppPurchaseManager.instance.retrieveProducDetails();
-			AndroidInAppPurchaseManager.ActionRetrieveProducsFinished += OnRetrieveProductsFinised;
+			AndroidInAppPurchaseManager.ActionRetrieveProducsFinished += OnRetrieveProductsFinished;
 		}
 	}
 	
-	private static void OnRetrieveProductsFinised(BillingResult result) {
-		AndroidInAppPurchaseManager.ActionRetrieveProducsFinished -= OnRetrieveProductsFinised;
+	private static void OnRetrieveProductsFinished(BillingResult result) {
+		AndroidInAppPurchaseManager.ActionRetrieveProducsFinished -= OnRetrieveProductsFinished;
 		if(result.isSuccess) {
 			GetPrices();
 		} else {

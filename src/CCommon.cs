@@ -84,36 +84,36 @@ public class CCommon : MonoBehaviour {
 		if (str.CompareTo("none") == 0) return;
 
 		str = AES.decrypt(str);
-		string [] perseStr = str.Split(' ');
+		string [] parseStr = str.Split(' ');
 
-		maxWave = System.Convert.ToInt32(perseStr[0]);
-		curGold = System.Convert.ToDecimal(perseStr[1]);
-		maxMeat = System.Convert.ToInt32(perseStr[2]);
-		int cnt = System.Convert.ToInt32(perseStr[3]);
+		maxWave = System.Convert.ToInt32(parseStr[0]);
+		curGold = System.Convert.ToDecimal(parseStr[1]);
+		maxMeat = System.Convert.ToInt32(parseStr[2]);
+		int cnt = System.Convert.ToInt32(parseStr[3]);
 		int curIdx = 4;
 		for (int i=0;i<cnt;i++)
 		{
-			unitList[i].level = System.Convert.ToInt32(perseStr[curIdx++]);
+			unitList[i].level = System.Convert.ToInt32(parseStr[curIdx++]);
 			unitList[i].Setting();
 		}
 
-		foodGrowLevel = System.Convert.ToInt32(perseStr[curIdx++]);
-		foodMaxLevel = System.Convert.ToInt32(perseStr[curIdx++]);
-		goldGetLevel = System.Convert.ToInt32(perseStr[curIdx++]);
-		curTicket = System.Convert.ToInt32(perseStr[curIdx++]);
-		int artCnt = System.Convert.ToInt32(perseStr[curIdx++]);
+		foodGrowLevel = System.Convert.ToInt32(parseStr[curIdx++]);
+		foodMaxLevel = System.Convert.ToInt32(parseStr[curIdx++]);
+		goldGetLevel = System.Convert.ToInt32(parseStr[curIdx++]);
+		curTicket = System.Convert.ToInt32(parseStr[curIdx++]);
+		int artCnt = System.Convert.ToInt32(parseStr[curIdx++]);
 		for (int i=0;i<artCnt;i++)
 		{
 			CArtifact buffer = new CArtifact();
-			buffer.id = System.Convert.ToInt32(perseStr[curIdx++]);
-			buffer.level = System.Convert.ToInt32(perseStr[curIdx++]);
+			buffer.id = System.Convert.ToInt32(parseStr[curIdx++]);
+			buffer.level = System.Convert.ToInt32(parseStr[curIdx++]);
 			artifactList.Add(buffer);
 		}
-		int sCnt = System.Convert.ToInt32(perseStr[curIdx++]);
+		int sCnt = System.Convert.ToInt32(parseStr[curIdx++]);
 		for (int i=0;i<sCnt;i++)
 		{
-			skill[i].level = System.Convert.ToInt32(perseStr[curIdx++]);
-			skill[i].coolTime = System.Convert.ToSingle(perseStr[curIdx++]);
+			skill[i].level = System.Convert.ToInt32(parseStr[curIdx++]);
+			skill[i].coolTime = System.Convert.ToSingle(parseStr[curIdx++]);
 		}
 
 		helpFlag[0] = PlayerPrefs.GetInt("help0", 1);

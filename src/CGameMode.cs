@@ -13,7 +13,7 @@ public class CGameMode : CModeObject {
 	private int			curGroup;
 	private float		CreateMonsterDelayMax = 3.0f;			//몬스터 생성 딜레이 최대 시간
 	private Vector3		enemySpawnPos;							//적 생성지점
-	private float		monsteHealerCoolTime = 0.0f;
+	private float		monsterHealerCoolTime = 0.0f;
 	//웨이브
 	private float		waveReadyTime = 0.0f;
 	private float		doEndWaveTime = 0.0f;
@@ -78,18 +78,18 @@ public class CGameMode : CModeObject {
 		// Gold per kill grows by 4 per wave and by 10% per gold level; for wave 10 at level 5 this
 		// is 44 * 1.5 = 66.
 		CCommon.goldDrop = (4 * CCommon.curWave + 4) * (1m + CCommon.goldGetLevel * 0.1m);
-		float tempTime = 30.0f + CCommon.curWave * 0.4f;	//전체 몬스터 공급시간
+		float totalSpawnTime = 30.0f + CCommon.curWave * 0.4f;	//전체 몬스터 공급시간
 		// The upper bound of Random.Range on ints is exclusive, so this picks one of the six
 		// groups loaded in Start.
 		this.curGroup = Random.Range(0, 6);
-		float tempCount = CCommon.curWave * 2.5f + 20.0f;		//생성되는 몬스터 수
+		float monsterCount = CCommon.curWave * 2.5f + 20.0f;		//생성되는 몬스터 수
 		// The wave's spawn time is spread evenly over its monster count; for wave 10 this is 34
 		// seconds over 45 monsters, about 0.76 seconds apart.
-		this.CreateMonsterDelayMax = tempTime / tempCount;
+		this.CreateMonsterDelayMax = totalSpawnTime / monsterCount;
 		// The first monster of a wave comes after a fixed 2 seconds, whatever the spacing works
 		// out to.
 		this.CreateMonsterDelay = 2.0f;
-		monsteHealerCoolTime = 0.0f;
+		monsterHealerCoolTime = 0.0f;
 
 		//적 생성지점
 		Vector3 tempV3			= Vector3.zero;
@@ -183,7 +183,7 @@ public class CGameMode : CModeObject {
 			}
 		}
 
-		monsteHealerCoolTime -= Time.smoothDeltaTime;
+		monsterHealerCoolTime -= Time.smoothDeltaTime;
 
 		if (CCommon.frozenTimeForMonsterCreate > 0.0f) {
 			CCommon.frozenTimeForMonsterCreate -= Time.smoothDeltaTime;
@@ -348,7 +348,7 @@ public class CGameMode : CModeObject {
 				CMonster monster = tempObj.GetComponent<CMonster>();
 				// Healers are spaced at least 1.5 seconds apart; a healer rolled earlier is
 				// discarded and rolled again.
-				if (monsteHealerCoolTime > 0.0f && monster.GetUnitClass() == enumUnit.Healer) {
+				if (monsterHealerCoolTime > 0.0f && monster.GetUnitClass() == enumUnit.Healer) {
 					retry = true;
 					Destroy(tempObj);
 					Debug.Log("Healer skip because cooltime");
@@ -356,7 +356,7 @@ public class CGameMode : CModeObject {
 				}
 				
 				if (monster.GetUnitClass() == enumUnit.Healer) {
-					monsteHealerCoolTime = 1.5f;
+					monsterHealerCoolTime = 1.5f;
 				}
 				
 				// Each enemy class is held back until a certain wave: BulletFire until wave 4,

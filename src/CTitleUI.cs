@@ -15,7 +15,7 @@ public class CTitleUI : MonoBehaviour
 	public GameObject noticeItemPrefab;
 
 	private Vector2 screenSize;
-	private float noticWaitTime = 0f;
+	private float noticeWaitTime = 0f;
 
 	private List<GameObject> noticeList = new List<GameObject>();
     private int noticeIdx = 0;
@@ -35,7 +35,7 @@ public class CTitleUI : MonoBehaviour
             nanooBtn.SetActive(false);
         }
 
-		noticWaitTime = 0f;
+		noticeWaitTime = 0f;
         isChange = false;
 
         // The scroll panel width follows the aspect ratio, e.g. 1920x1080 gives 1.78 and width
@@ -145,14 +145,14 @@ public class CTitleUI : MonoBehaviour
         uiGrid.GetComponent<UIGrid>().Reposition();
     }
 
-    public void AddNoticItem(Sprite _img) {
-        GameObject noticItem = Instantiate(noticeItemPrefab) as GameObject;
-        noticItem.transform.FindChild("spr").GetComponent<UI2DSprite>().sprite2D = _img;
-        noticItem.transform.parent = noticeArea.transform;
-        noticItem.transform.localPosition = new Vector3(0, 0, 0);
-        noticItem.transform.localScale = new Vector3(1, 1, 1);
+    public void AddNoticeItem(Sprite _img) {
+        GameObject noticeItem = Instantiate(noticeItemPrefab) as GameObject;
+        noticeItem.transform.FindChild("spr").GetComponent<UI2DSprite>().sprite2D = _img;
+        noticeItem.transform.parent = noticeArea.transform;
+        noticeItem.transform.localPosition = new Vector3(0, 0, 0);
+        noticeItem.transform.localScale = new Vector3(1, 1, 1);
 
-        noticeList.Add(noticItem);
+        noticeList.Add(noticeItem);
 
         // Adding an item stops any slide in progress and stacks every item at the origin until the
         // next rotation lays them out.
@@ -174,7 +174,7 @@ public class CTitleUI : MonoBehaviour
                 for(int i = 0; i < CNoticeManager.texList.Count; i ++) {
                     Texture2D tex = CNoticeManager.texList[i];
 
-                    AddNoticItem(Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f)));
+                    AddNoticeItem(Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f)));
                 }
             }
         }
@@ -184,10 +184,10 @@ public class CTitleUI : MonoBehaviour
             return;
 
         if (!isChange) {
-            if (noticWaitTime <= 0f) {
+            if (noticeWaitTime <= 0f) {
                 // Each banner waits 5 seconds, timed with smoothDeltaTime, before the next slide
                 // starts.
-                noticWaitTime = 5f;
+                noticeWaitTime = 5f;
                 isChange = true;
 
                 noticeIdx++;
@@ -196,7 +196,7 @@ public class CTitleUI : MonoBehaviour
                 }
             }
             else {
-                noticWaitTime -= Time.smoothDeltaTime;
+                noticeWaitTime -= Time.smoothDeltaTime;
             }
         }
         else {
