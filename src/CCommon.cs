@@ -62,7 +62,7 @@ public class CCommon : MonoBehaviour {
 		{
 			str = str + artifactList[i].id.ToString() + " " + artifactList[i].level.ToString() + " ";
 		}
-		str = str + 3 + " ";//스킬갯수.
+		str = str + skill.Length + " ";//스킬갯수.
 		for (int i=0;i<skill.Length;i++)
 		{
 			str = str + skill[i].level.ToString() + " ";

@@ -353,7 +353,7 @@ public class CGameUI : MonoBehaviour
             UpdateMeatGauge(1.0f - (CCommon.foodTime / CCommon.maxFoodTime));
         }
 
-        for (int i = 0; i < 6; i++) {
+        for (int i = 0; i < iapPrice.Length; i++) {
             iapPrice[i].text = CCommon.iapInfoPrice[i];
         }
 
@@ -858,7 +858,7 @@ public class CGameUI : MonoBehaviour
         }
 
         // The price computed by the last UpdateArtifactList is charged, and it is recomputed only
-        // afterwards at 816.
+        // afterwards, at the end of this method.
         CCommon.curTicket -= artifactTicketNeed;
         CCommon.Save();
         

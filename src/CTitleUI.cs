@@ -67,9 +67,9 @@ public class CTitleUI : MonoBehaviour
             AddStartBtn(CCommon.waveGab * i + 1);
         }
 
-        // The extra button for the highest wave is added unless maxWave ends in 1. That test
-        // assumes waveGab is 10.
-        if (CCommon.maxWave % 10 != 1) {
+        // The extra button for the highest wave is added unless maxWave is the first wave of a
+        // waveGab block, which already has its button.
+        if (CCommon.maxWave % CCommon.waveGab != 1) {
             AddStartBtn(CCommon.maxWave);
         }
 
