@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class CSummonGate : MonoBehaviour {
 	// Set as the gate is made, so that a hit in its first frame only lowers it.
-	private decimal hp = (decimal)50.0f * (decimal)CCommon.curWave;
+	private decimal hp = 50m * CCommon.curWave;
 
 	void SetDamage(decimal value) {
 		hp -= value;
-		if (hp <= (decimal)0.0f) {
+		if (hp <= 0) {
 			Destroy(this.gameObject);
 			GameObject obj = GameObject.Find("GameMode");
 			obj.SendMessage("ClearWave");
